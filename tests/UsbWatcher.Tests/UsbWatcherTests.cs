@@ -100,6 +100,7 @@ namespace UsbWatcher.Tests
                 form.GetPinPadDev();
                 Assert.Empty(Listed(form));
                 Assert.False(form.Visible);
+                // Lets the watcher's rescans of the rewritten file finish before the form is disposed.
                 Pump(() => false, 1);
             }
         }
