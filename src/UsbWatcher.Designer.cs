@@ -17,6 +17,11 @@ namespace UsbWatcher
             {
                 components.Dispose();
             }
+            if (disposing && (watcher != null))
+            {
+                watcher.Stop();
+                watcher.Dispose();
+            }
             base.Dispose(disposing);
         }
 

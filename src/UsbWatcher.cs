@@ -12,6 +12,7 @@ namespace UsbWatcher
 
         private bool allowVisible;
         private bool allowClose;
+        private ManagementEventWatcher watcher;
         /// <summary>
         /// EventType 2 is device arrival and 3 is device removal, so only plug-in and unplug
         /// trigger a rescan.
@@ -105,6 +106,7 @@ namespace UsbWatcher
                 ManagementEventWatcher watcher = new ManagementEventWatcher(new WqlEventQuery(deviceChangeEventQuery));
                 watcher.EventArrived += new EventArrivedEventHandler(this.ShowPinPadDev);
                 watcher.Start();
+                this.watcher = watcher;
             });
         }
 
@@ -135,7 +137,8 @@ namespace UsbWatcher
             // The list is cleared first, so an empty result leaves nothing stale and the window
             // hides.
             this.UsbList.Items.Clear();
-            var devices = this.GetPnPDev().Get();
+            var searcher = this.GetPnPDev();
+            var devices = searcher.Get();
             if (devices.Count > 0)
             {
                 foreach (ManagementObject device in devices)
@@ -149,6 +152,7 @@ namespace UsbWatcher
                             this.UsbList.Items.Add(string.Format("{0} {1}", device["name"], device["Manufacturer"]));
                         }
                     }
+                    device.Dispose();
                 }
                 if (this.UsbList.Items.Count > 0)
                 {
@@ -163,6 +167,8 @@ namespace UsbWatcher
             {
                 this.Hide();
             }
+            devices.Dispose();
+            searcher.Dispose();
         }
     }
 }

@@ -4,6 +4,7 @@
 // a device arrival or removal.
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -23,10 +24,11 @@ namespace System.Management
 
     public delegate void EventArrivedEventHandler(object sender, EventArrivedEventArgs e);
 
-    public class ManagementEventWatcher
+    public class ManagementEventWatcher : Component
     {
-        // WMI keeps a started watcher alive after its caller drops its reference.
+        // WMI keeps a started watcher alive after its caller drops its reference, until Stop.
         private static readonly List<FileSystemWatcher> started = new List<FileSystemWatcher>();
+        private FileSystemWatcher fileWatcher;
 
         public ManagementEventWatcher(WqlEventQuery query)
         {
@@ -43,10 +45,22 @@ namespace System.Management
             fileWatcher.Deleted += this.Raise;
             fileWatcher.Renamed += this.Raise;
             fileWatcher.EnableRaisingEvents = true;
+            this.fileWatcher = fileWatcher;
             lock (started)
             {
                 started.Add(fileWatcher);
             }
+        }
+
+        public void Stop()
+        {
+            if (this.fileWatcher == null) return;
+            lock (started)
+            {
+                started.Remove(this.fileWatcher);
+            }
+            this.fileWatcher.Dispose();
+            this.fileWatcher = null;
         }
 
         private void Raise(object sender, FileSystemEventArgs e)
@@ -55,7 +69,7 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : Component
     {
         private readonly string queryString;
 
@@ -82,7 +96,7 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         private readonly List<ManagementObject> objects;
 
@@ -97,9 +111,14 @@ namespace System.Management
         {
             return this.objects.GetEnumerator();
         }
+
+        public void Dispose()
+        {
+            this.objects.Clear();
+        }
     }
 
-    public class ManagementObject
+    public class ManagementObject : Component
     {
         // WMI property names are case-insensitive.
         private readonly Dictionary<string, object> properties = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
