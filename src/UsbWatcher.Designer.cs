@@ -36,28 +36,28 @@ namespace UsbWatcher
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UsbWatcher));
             this.UsbWatcherNotifyIcon = new System.Windows.Forms.NotifyIcon(this.components);
-            this.UsbWatherContextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.UsbWatcherContextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.RefreshToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.CloseToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.UsbList = new System.Windows.Forms.ListBox();
-            this.UsbWatherContextMenuStrip.SuspendLayout();
+            this.UsbWatcherContextMenuStrip.SuspendLayout();
             this.SuspendLayout();
             // 
             // UsbWatcherNotifyIcon
             // 
-            this.UsbWatcherNotifyIcon.ContextMenuStrip = this.UsbWatherContextMenuStrip;
+            this.UsbWatcherNotifyIcon.ContextMenuStrip = this.UsbWatcherContextMenuStrip;
             this.UsbWatcherNotifyIcon.Icon = ((System.Drawing.Icon)(resources.GetObject("UsbWatcherNotifyIcon.Icon")));
             this.UsbWatcherNotifyIcon.Text = "notifyIcon";
             this.UsbWatcherNotifyIcon.Visible = true;
             this.UsbWatcherNotifyIcon.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.UsbWatcherNotifyIcon_MouseDoubleClick);
             // 
-            // UsbWatherContextMenuStrip
+            // UsbWatcherContextMenuStrip
             // 
-            this.UsbWatherContextMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.UsbWatcherContextMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.RefreshToolStripMenuItem,
             this.CloseToolStripMenuItem});
-            this.UsbWatherContextMenuStrip.Name = "UsbWatherContextMenuStrip";
-            this.UsbWatherContextMenuStrip.Size = new System.Drawing.Size(125, 48);
+            this.UsbWatcherContextMenuStrip.Name = "UsbWatcherContextMenuStrip";
+            this.UsbWatcherContextMenuStrip.Size = new System.Drawing.Size(125, 48);
             // 
             // RefreshToolStripMenuItem
             // 
@@ -98,14 +98,14 @@ namespace UsbWatcher
             this.Text = "Usb Watcher";
             this.TopMost = true;
             this.Resize += new System.EventHandler(this.UsbWatcher_Resize);
-            this.UsbWatherContextMenuStrip.ResumeLayout(false);
+            this.UsbWatcherContextMenuStrip.ResumeLayout(false);
             this.ResumeLayout(false);
 
         }
 
         #endregion
         private System.Windows.Forms.NotifyIcon UsbWatcherNotifyIcon;
-        private System.Windows.Forms.ContextMenuStrip UsbWatherContextMenuStrip;
+        private System.Windows.Forms.ContextMenuStrip UsbWatcherContextMenuStrip;
         private System.Windows.Forms.ToolStripMenuItem RefreshToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem CloseToolStripMenuItem;
         private System.Windows.Forms.ListBox UsbList;
